@@ -13,8 +13,7 @@ public class MicrophoneRepeat : MonoBehaviour
 
 	public virtual void Start()
 	{
-		// -1 stops the screen from sleeping, so the echo keeps running untouched.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		audioClip = Microphone.Start(string.Empty, true, 1, 44100);
 		audioSource.clip = AudioClip.Create(string.Empty, 44100, 1, 44100, false, false);
 		audioSource.Play();
